@@ -349,9 +349,8 @@ public class Manager : MonoBehaviour
             if(expTemp + addExp > loveExp)
             {
                 // Adds one tenth of the gain per frame, so a gain takes about ten frames. A gain
-                // below 10 steps by 0 here, and only the clamp above finishes it, on the next
-                // frame.
-                loveExp += addExp / 10;
+                // below 10 steps by 1, so the clamp above still finishes it.
+                loveExp += Math.Max(addExp / 10, 1);
                 ExpGaugeSet(loveExp);
             }
         }
