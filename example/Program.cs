@@ -92,7 +92,7 @@ public static class Program
     static GameObject Find(string name, bool onScreen)
     {
         var go = GameObject.Find(name);
-        if (go == null && !onScreen) go = Scene.Roots.SelectMany(r => GetAllChildren.GetAll(r).Prepend(r)).FirstOrDefault(o => o.name == name);
+        if (go == null && !onScreen) go = Scene.Find(name);
         return go ?? throw new Exception("no " + (onScreen ? "object on screen" : "object") + " named " + name);
     }
 

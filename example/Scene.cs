@@ -219,6 +219,12 @@ public static class Scene
 
     // --- Helpers ---
 
+    // Any object of the scene by name, shown or hidden.
+    public static GameObject Find(string name)
+    {
+        return Roots.SelectMany(r => GetAllChildren.GetAll(r).Prepend(r)).FirstOrDefault(o => o.name == name);
+    }
+
     static GameObject Make(string name, GameObject parent, bool active = true)
     {
         var go = new GameObject(name);

@@ -34,7 +34,7 @@ public abstract class Play : IDisposable
     // Any object of the scene by name, shown or hidden.
     protected static GameObject Obj(string name)
     {
-        return Scene.Roots.SelectMany(r => GetAllChildren.GetAll(r).Prepend(r)).First(o => o.name == name);
+        return Scene.Find(name);
     }
 
     protected static string Txt(string name) { return Obj(name).GetComponent<Text>().text; }

@@ -33,7 +33,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
-        public Vector3 point { get; internal set; }
         public float distance { get; internal set; }
     }
 
@@ -65,7 +64,7 @@ namespace UnityEngine
                 if (t < 0) t = -b + (float)Math.Sqrt(disc);
                 if (t < 0 || t > maxDistance || (hit && t >= hitInfo.distance)) continue;
                 hit = true;
-                hitInfo = new RaycastHit { collider = s, distance = t, point = origin + d * t };
+                hitInfo = new RaycastHit { collider = s, distance = t };
             }
             return hit;
         }
@@ -102,7 +101,6 @@ namespace UnityEngine
         }
     }
     public class MeshRenderer : Renderer { }
-    public class SkinnedMeshRenderer : Renderer { }
 
     // Keeps what was set; there is no state machine, so the trigger set last is the one standing.
     public class Animator : Behaviour

@@ -161,7 +161,6 @@ namespace UnityEngine
     public class Behaviour : Component
     {
         public bool enabled = true;
-        public bool isActiveAndEnabled { get { return enabled && gameObject.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
@@ -174,7 +173,6 @@ namespace UnityEngine
             if (Host.Step(co)) Host.coroutines.Add(co);
             return co;
         }
-        public void StopAllCoroutines() { Host.coroutines.RemoveAll(c => c.owner == this); }
         internal override void Cloned() { awoken = started = false; }
     }
 

@@ -108,10 +108,10 @@ namespace UnityEngine
         }
     }
 
-    // Kept in memory and written by Save to PlayerPrefs.json under Application.persistentDataPath.
+    // Ints and strings, kept in memory and written by Save to PlayerPrefs.json under Application.persistentDataPath.
     public static class PlayerPrefs
     {
-        class Store { public Dictionary<string, int> ints = new(); public Dictionary<string, float> floats = new(); public Dictionary<string, string> strings = new(); }
+        class Store { public Dictionary<string, int> ints = new(); public Dictionary<string, string> strings = new(); }
         static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
         static Store store = new Store();
         static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"); } }
@@ -126,14 +126,11 @@ namespace UnityEngine
             File.WriteAllText(FilePath, JsonSerializer.Serialize(store, options));
         }
         public static int GetInt(string key, int defaultValue = 0) { return store.ints.TryGetValue(key, out var v) ? v : defaultValue; }
-        public static float GetFloat(string key, float defaultValue = 0) { return store.floats.TryGetValue(key, out var v) ? v : defaultValue; }
         public static string GetString(string key, string defaultValue = "") { return store.strings.TryGetValue(key, out var v) ? v : defaultValue; }
         public static void SetInt(string key, int value) { DeleteKey(key); store.ints[key] = value; }
-        public static void SetFloat(string key, float value) { DeleteKey(key); store.floats[key] = value; }
         public static void SetString(string key, string value) { DeleteKey(key); store.strings[key] = value; }
-        public static bool HasKey(string key) { return store.ints.ContainsKey(key) || store.floats.ContainsKey(key) || store.strings.ContainsKey(key); }
-        public static void DeleteKey(string key) { store.ints.Remove(key); store.floats.Remove(key); store.strings.Remove(key); }
-        public static void DeleteAll() { store = new Store(); }
+        public static bool HasKey(string key) { return store.ints.ContainsKey(key) || store.strings.ContainsKey(key); }
+        public static void DeleteKey(string key) { store.ints.Remove(key); store.strings.Remove(key); }
     }
 
     // Assets are placeholder files under Resources/ beside the game: a new blank asset of the asked type, named by the file, or null where none stands.
@@ -157,8 +154,6 @@ namespace UnityEngine
     public static class JsonUtility
     {
         static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
-        public static string ToJson(object obj) { return JsonSerializer.Serialize(obj, obj.GetType(), options); }
-        public static T FromJson<T>(string json) { return JsonSerializer.Deserialize<T>(json, options); }
         public static void FromJsonOverwrite(string json, object objectToOverwrite)
         {
             using (var doc = JsonDocument.Parse(json))
