@@ -60,7 +60,7 @@ public static class Scene
         stock.stockList_Bikini = new List<int> { 0 };
         stock.stockList_Acc = new List<int>();
 
-        // --- The character: two bodies (0 uniform, 1 swimsuit), each with its hair styles, bikinis, eyes and accessories ---
+        // --- The character: two bodies (0 uniform, 1 swimsuit), each with its hair styles, bikinis, eyes and accessories (the swimsuit has no ribbon) ---
         mg.accName = new[] { "Catear", "Glasses", "Ribbon" };
         var chara = Root("Chara");
         ui.hairObj = new GameObject[2];
@@ -72,7 +72,7 @@ public static class Scene
             for (int h = 0; h < 2; h++) Mesh("Hair_" + h, body, h == 0).material = Mat("hair");
             for (int k = 0; k < 2; k++) Mesh("Bikini_" + k, body).material = Resources.Load<Material>("Materials/bikini_0");
             Mesh("Eye", body).materials = new[] { Resources.Load<Material>("Materials/eye_0_0"), Resources.Load<Material>("Materials/eye_0_1") };
-            foreach (string acc in mg.accName) Mesh(acc, body, false).material = Mat(acc.ToLowerInvariant());
+            foreach (string acc in mg.accName.Where(a => b == 0 || a != "Ribbon")) Mesh(acc, body, false).material = Mat(acc.ToLowerInvariant());
             ui.hairObj[b] = Make("LongHair_" + b, body);
             ui.hair_bObj[b] = Make("Ponytail_" + b, body, false);
         }

@@ -866,6 +866,9 @@ public class Manager : MonoBehaviour
             return;
         }
         SoundManager.sdMg.SEPlay(4, 1, false);
+        // The fade runs on scaled time, so speed is reset first, as LoadGaugeStart does; time
+        // stopped on the play screen would otherwise hold the screen black.
+        Time.timeScale = 1;
         blkOutObj.SetActive(true);
         StartCoroutine(FadeAct(nextScId));
     }

@@ -49,6 +49,7 @@ public class NotifyPlugin : MonoBehaviour
         if (passedContext != null)
         {
             passedContext.Call("sendNotificationRepeat", alertString, ticker, titleString, fromNow, unique_id);
+            passedContext.Dispose();
         }
     }
     private void CancelNotifyPlugin()
@@ -60,6 +61,7 @@ public class NotifyPlugin : MonoBehaviour
         if (passedContext != null)
         {
             passedContext.Call("CancelNotification", unique_id);
+            passedContext.Dispose();
         }
     }
 

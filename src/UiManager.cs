@@ -130,7 +130,8 @@ public class UiManager : MonoBehaviour
             Touch touchOne = Input.GetTouch(1);
 
             // The reference distance is taken again whenever the second finger touches down or
-            // lifts, so a new pinch does not jump from an old distance.
+            // lifts, so a new pinch does not jump from an old distance, and after each move, so a
+            // frame applies only its own change.
             if (touchOne.phase == TouchPhase.Began || touchOne.phase == TouchPhase.Ended)
             {
                 backDist = Vector2.Distance(touchZero.position, touchOne.position);
@@ -143,6 +144,7 @@ public class UiManager : MonoBehaviour
                 // of view and zooms out. For example, going from 600 px to 400 px apart gives (600
                 // - 400) / 500 = 0.4 degrees.
                 distNum += (backDist - nowDist) / 500f;
+                backDist = nowDist;
 
                 // One frame can change the field of view by at most 7 degrees.
                 float distMax = 7;
@@ -929,7 +931,11 @@ public class UiManager : MonoBehaviour
         {
             for (int accNum = 0; accNum < acc_Obj.GetLength(1); accNum++)
             {
-                acc_Obj[cNum, accNum].SetActive(false);
+                // A costume without this accessory has a null slot, which is skipped.
+                if (acc_Obj[cNum, accNum] != null)
+                {
+                    acc_Obj[cNum, accNum].SetActive(false);
+                }
                 Manager.mg.isAccSetNow[accNum] = false;
             }
         }

@@ -152,8 +152,9 @@ public class JobTests : Play
         Assert.Equal("bikini_0 RGBA(0.5, 0.5, 1, 1)", Look(1, "Bikini_1"));
         Assert.Equal("eye_2_0 RGBA(1, 0.4, 1, 1), eye_1_1 RGBA(1, 0.4, 1, 1)", Look(1, "Eye"));
         Assert.True(Shown("EyeColorPanel") && !Shown("HairColorPanel"));
+        // The swimsuit has no ribbon: its empty slot is passed over.
         Do("UiManager AccAllFalse");
-        Assert.False(Part(1, "Glasses").activeSelf || Part(0, "Glasses").activeSelf);
+        Assert.False(Part(1, "Glasses").activeSelf || Part(0, "Glasses").activeSelf || Shown("LockWindow"));
     }
 
     [Fact]
@@ -241,11 +242,12 @@ public class JobTests : Play
         Do("click CamMode2_V");
         Assert.True(Shown("CamMode0_V") && Shown("CamSlideArea"));
 
+        // Spreading the fingers by 300 px zooms in by 300 / 500 degrees, however many frames the move takes.
         Do("pinch 300 600");
-        Assert.InRange(Camera.main.fieldOfView, 3.01f, 9.99f);
-        Do("pinch 100 1000; pinch 100 1000; pinch 100 1000");
+        Assert.Equal(9.4f, Camera.main.fieldOfView, 3);
+        Do("pinch 100 1900; pinch 100 1900");
         Assert.Equal(3, Camera.main.fieldOfView);
-        Do("pinch 1000 100; pinch 1000 100; pinch 1000 100");
+        Do("pinch 1900 100; pinch 1900 100; pinch 1900 100; pinch 1900 100");
         Assert.Equal(17, Camera.main.fieldOfView);
         Do("click MoveToggle_V");
         Assert.True(On("MoveToggle_H") && ui.isCamMove && !ui.move.enabled);
@@ -355,10 +357,12 @@ public class JobTests : Play
         Assert.DoesNotContain("DataSave()", Host.Logs);
         Do("wait 1.5");
         Assert.Contains("DataSave()", Host.Logs);
-        Do("Manager FadeStart 10");
+        // Time stopped on the play area does not hold the fade.
+        Do("click TimeToggle_V; Manager FadeStart 10");
         Assert.True(Shown("BlackOut"));
         Do("wait 1.5");
         Assert.True(mg.sceneID == 10 && Shown("Canvas_Menu") && !Shown("BlackOut") && !Shown("Canvas_Game"));
+        Assert.Equal(1, Time.timeScale);
 
         Do("UiManager GoToBtnSet; click GoTo_Area_0; wait 2.5");
         Host.Logs.Clear();

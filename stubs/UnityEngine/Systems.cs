@@ -166,7 +166,7 @@ namespace UnityEngine
     }
 
     // Stands in for Android's Java bridge and the device behind it: each object made and each call is recorded.
-    public class AndroidJavaObject
+    public class AndroidJavaObject : IDisposable
     {
         readonly string className;
         public AndroidJavaObject(string className, params object[] args)
@@ -178,5 +178,7 @@ namespace UnityEngine
         {
             Host.Record(className + "." + methodName + "(" + string.Join(", ", args) + ")");
         }
+        // Lets go of the Java object; the stand-in holds none.
+        public void Dispose() { }
     }
 }
