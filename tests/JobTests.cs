@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// One test per job of shared/JOBS.md, played through the example's commands.
+// One test for each thing a player does, played through the example's commands.
 public class JobTests : Play
 {
     static long Points() { return long.Parse(Txt("LovePoint"), NumberStyles.AllowThousands, CultureInfo.InvariantCulture); }
@@ -16,7 +16,7 @@ public class JobTests : Play
     static Vector3 CamPos { get { return Camera.main.transform.position; } }
 
     [Fact]
-    public void Job01_StartGame()
+    public void StartGame()
     {
         Assert.Contains("AdManager: AdInit", Host.Records);
         Assert.Contains("MaioInitializer: MaioInit -> video ad ready", Host.Records);
@@ -48,7 +48,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job02_StartButton()
+    public void StartButton()
     {
         Do("click StartBtn; wait 1");
         Assert.True(Shown("LoadGauge"));
@@ -70,7 +70,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job03_ClaimLovePoints()
+    public void ClaimLovePoints()
     {
         ToMenu();
         Assert.Equal("+10,000pt", Txt("AcceptTime"));
@@ -99,7 +99,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job04_PetTheCharacter()
+    public void PetTheCharacter()
     {
         FirstRunToPlayArea();
         Do("click CamMode0_V; click CamMode1_V");
@@ -123,7 +123,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job05_DressUp()
+    public void DressUp()
     {
         ToMenu();
         Do("UiManager ArrowBtnSet 4; click ArrowRight");
@@ -158,7 +158,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job06_UnlockAnItem()
+    public void UnlockAnItem()
     {
         ToMenu();
         Do("click AcceptBtn; wait 1.5; UiManager ArrowBtnSet 1; click ArrowRight");
@@ -186,7 +186,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job07_GoToAPlayArea()
+    public void GoToAPlayArea()
     {
         ToMenu();
         Do("net off; UiManager GoToBtnSet; click GoTo_Area_0");
@@ -211,7 +211,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job08_ReloadTheSavedOutfit()
+    public void ReloadTheSavedOutfit()
     {
         ToMenu();
         Do("UiManager HairTypeChangeBtn; UiManager AccChangeBtn 2; UiManager CothReloadWinOpen");
@@ -224,7 +224,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job09_MoveTheCamera()
+    public void MoveTheCamera()
     {
         FirstRunToPlayArea();
         Do("drag 540 960 840 960");
@@ -256,7 +256,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job10_ControlTime()
+    public void ControlTime()
     {
         FirstRunToPlayArea();
         Do("click TimeToggle_V");
@@ -274,7 +274,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job11_TurnTheDevice()
+    public void TurnTheDevice()
     {
         FirstRunToPlayArea();
         Do("turn landscape");
@@ -286,7 +286,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job12_SwitchListsToggleHair()
+    public void SwitchListsToggleHair()
     {
         FirstRunToPlayArea();
         Do("UiManager ScrollChange_V");
@@ -302,7 +302,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job13_NameTheCharacter()
+    public void NameTheCharacter()
     {
         ToMenu();
         Do("type NameInput さくら");
@@ -312,7 +312,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job14_ReadTheHelp()
+    public void ReadTheHelp()
     {
         ToMenu();
         Do("click HelpBtn");
@@ -324,7 +324,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job15_DeveloperBanner()
+    public void DeveloperBanner()
     {
         ToMenu();
         Do("click GraphiteBanner");
@@ -332,7 +332,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job16_ShareAScreenshot()
+    public void ShareAScreenshot()
     {
         FirstRunToPlayArea();
         Do("click TweetBtn");
@@ -350,7 +350,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job17_BackToTheMenuAutosave()
+    public void BackToTheMenuAutosave()
     {
         FirstRunToPlayArea();
         Do("wait 13");
@@ -374,7 +374,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job18_Sound()
+    public void Sound()
     {
         Do("click StartBtn");
         var se = GameObject.FindGameObjectsWithTag("seObj");
@@ -390,7 +390,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job19_TapEffects()
+    public void TapEffects()
     {
         FirstRunToPlayArea();
         Do("tap 300 1500");
@@ -410,7 +410,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job20_Ads()
+    public void Ads()
     {
         var ad = AdManager.adMg;
         Do("click StartBtn; wait 1");
@@ -423,7 +423,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job21_KeepProgress()
+    public void KeepProgress()
     {
         ToMenu();
         Do("click AcceptBtn; wait 1.5; UiManager AccChangeBtn 1; click UnlockBtn; type NameInput さくら");
