@@ -279,7 +279,7 @@ public class Manager : MonoBehaviour
         {
             if (Input.GetMouseButton(0))
             {
-                nadeEfTime -= 1f * Time.unscaledDeltaTime;
+                nadeEfTime -= Time.unscaledDeltaTime;
                 if (nadeEfTime <= 0)
                 {
                     TapRippleInst(tapCharaObj);
@@ -289,7 +289,7 @@ public class Manager : MonoBehaviour
         }
         if (isNade)
         {
-            nadeTimeCt += 1f * Time.unscaledDeltaTime;
+            nadeTimeCt += Time.unscaledDeltaTime;
             if (nadeTimeCt >= nadeTime)
             {
                 isNade = false;
@@ -298,14 +298,12 @@ public class Manager : MonoBehaviour
         }
         if (sceneID != 0)
         {
-            appTimer += 1f * Time.unscaledDeltaTime;
-            // Whole seconds are counted off in real time, unaffected by Time.timeScale. appTimer
-            // is forced to exactly 1 so each call removes one second, and any fraction over the
-            // second is dropped.
+            appTimer += Time.unscaledDeltaTime;
+            // Whole seconds are counted off in real time, unaffected by Time.timeScale. Each call
+            // removes one second, and any fraction over the second is dropped.
             if (appTimer >= 1f)
             {
-                appTimer = 1;
-                DateTimeFormatActive((long)appTimer);
+                DateTimeFormatActive(1);
                 appTimer = 0;
             }
         }
@@ -357,7 +355,7 @@ public class Manager : MonoBehaviour
 
         if(sceneID == 20)
         {
-            saveTimer += 1f * Time.unscaledDeltaTime;
+            saveTimer += Time.unscaledDeltaTime;
             // On the play screen, progress is autosaved every 15 real seconds.
             if(saveTimer >= 15f)
             {
@@ -369,7 +367,7 @@ public class Manager : MonoBehaviour
 
     public void LovePtTextReplace()
     {
-        lovePtTxt.text = lovePointShow.ToString("N0") + "" + string.Empty;
+        lovePtTxt.text = lovePointShow.ToString("N0");
     }
 
     public void DateTimeFormat()
@@ -456,7 +454,7 @@ public class Manager : MonoBehaviour
         SoundManager.sdMg.VoicePlay(2, 1);
         for (int i = 0; i < num; i++)
         {
-            GameObject instObj = Instantiate(pointEfObj) as GameObject;
+            GameObject instObj = Instantiate(pointEfObj);
             instObj.transform.SetParent(canvas_Menu.transform, false);
             instObj.transform.SetSiblingIndex(0);
             instObj.GetComponent<Rigidbody2D>().velocity = new Vector2(UnityEngine.Random.Range(-3f, 3f), 3f);
@@ -589,11 +587,7 @@ public class Manager : MonoBehaviour
             {
                 isAccSetRe[i] = isAccSet[i];
             }
-            isAccSet = new bool[accTotalNum];
-            for (int i = 0; i < isAccSet.Length; i++)
-            {
-                isAccSet[i] = isAccSetRe[i];
-            }
+            isAccSet = isAccSetRe;
         }
         // isAccSetNow starts as a copy of the saved state. ModelDataSave writes from it.
         for (int i = 0; i < isAccSet.Length; i++)
@@ -654,14 +648,7 @@ public class Manager : MonoBehaviour
     {
         for (int i = 0; i < mg.isAccSet.Length; i++)
         {
-            if (mg.isAccSet[i]==true)
-            {
-                AccObjSet(UiManager.uiMg.acc_Obj, true, i);
-            }
-            else
-            {
-                AccObjSet(UiManager.uiMg.acc_Obj, false, i);
-            }
+            AccObjSet(UiManager.uiMg.acc_Obj, mg.isAccSet[i], i);
         }
     }
 
@@ -835,7 +822,7 @@ public class Manager : MonoBehaviour
         // switch happens at once.
         while (ct < loadTime)
         {
-            ct += 1f * Time.deltaTime;
+            ct += Time.deltaTime;
             gaugeImg.fillAmount = ct / loadTime;
             yield return new WaitForSeconds(0);
         }
@@ -987,8 +974,7 @@ public class Manager : MonoBehaviour
     /// </summary>
     public void ObjectDestroy(string objTag)
     {
-        GameObject[] tagObjects;
-        tagObjects = GameObject.FindGameObjectsWithTag(objTag);
+        GameObject[] tagObjects = GameObject.FindGameObjectsWithTag(objTag);
         if (tagObjects != null)
         {
             foreach (GameObject obj in tagObjects)
@@ -1005,7 +991,7 @@ public class Manager : MonoBehaviour
     {
         Vector2 pos = Object_ScreenPosGet(Input.mousePosition);
 
-        GameObject instRipple = Instantiate(efObj, pos, tapRippleObj.transform.rotation) as GameObject;
+        GameObject instRipple = Instantiate(efObj, pos, tapRippleObj.transform.rotation);
         instRipple.transform.SetParent(canvas_Front.transform, false);
         // In portrait (orientationNum 1) the effect is drawn at half size.
         if (UiManager.uiMg.orientationNum == 1) //縦画面
@@ -1025,9 +1011,7 @@ public class Manager : MonoBehaviour
         // example, on an 800-wide canvas, viewport x 0.75 gives 200.
         Vector3 mousePosVec = Camera.main.ScreenToWorldPoint(mousePos + Camera.main.transform.forward * 10);
         Vector3 mousePosViewVec = Camera.main.WorldToViewportPoint(mousePosVec);
-        Vector2 mousePosCanvas = new Vector2((mousePosViewVec.x * rt.sizeDelta.x) - (rt.sizeDelta.x * 0.5f), (mousePosViewVec.y * rt.sizeDelta.y) - (rt.sizeDelta.y * 0.5f));
-        mousePos = mousePosCanvas;
-        return mousePos;
+        return new Vector2((mousePosViewVec.x * rt.sizeDelta.x) - (rt.sizeDelta.x * 0.5f), (mousePosViewVec.y * rt.sizeDelta.y) - (rt.sizeDelta.y * 0.5f));
     }
 
     /// <summary>
@@ -1047,10 +1031,7 @@ public class Manager : MonoBehaviour
         {
             addNum = loveExpMax - loveExp;
         }
-        if (loveLv < loveLvMax)
-        {
-        }
-        else
+        if (loveLv >= loveLvMax)
         {
             addNum = 0;
         }
@@ -1077,12 +1058,12 @@ public class Manager : MonoBehaviour
     {
         //レベルアップまでの必要経験値を計算
         float lvF = loveLv;
-        float lvSikin = loveLv - 1;
+        float lvBefore = loveLv - 1;
         float lvCondition = 1.5f;
         // Cumulative exp to reach the next level: 100·L + 1.5·L². For L = 1 that is 101, and for L
         // = 2 it is 206. nextLvExpBefore is the same formula for L−1, so level 1 starts at 0.
         nextLvExp = (100 * loveLv) + (int)(lvF * lvF * lvCondition);
-        nextLvExpBefore = (100 * (loveLv - 1)) + (int)(lvSikin * lvSikin * lvCondition);
+        nextLvExpBefore = (100 * (loveLv - 1)) + (int)(lvBefore * lvBefore * lvCondition);
 
         //獲得ポイント計算
         acceptPt = (long)(9999f + (lvF * lvF * 0.1f) + loveLv);
