@@ -26,7 +26,7 @@ public class StockList : MonoBehaviour
     public bool StockCheck(bool isCheck, List<int> list, int id)
     {
         // Returns true only when id is already in list; an empty list gives false. The isCheck
-        // argument does not reach the caller, only the return value does.
+        // argument is not read.
         bool check = false;
 
         for (int i = 0; i < list.Count; i++)
@@ -39,7 +39,7 @@ public class StockList : MonoBehaviour
             check = false;
         }
 
-        return isCheck = check;
+        return check;
     }
 
     //ストック購入
@@ -89,35 +89,34 @@ public class StockList : MonoBehaviour
         //各リストのデータ取得
         List<int> checkList = PlayerPrefsUtility.LoadList<int>("stockList_Body");
         // An empty saved list leaves the list as already set up, so inspector defaults stand until
-        // something is stored; each key with entries is read twice, the second read replacing the
-        // list.
+        // something is stored.
         if (checkList.Count > 0)
         {
-            stockList_Body = PlayerPrefsUtility.LoadList<int>("stockList_Body");
+            stockList_Body = checkList;
         }
 
         checkList = PlayerPrefsUtility.LoadList<int>("stockList_Eye");
         if (checkList.Count > 0)
         {
-            stockList_Eye = PlayerPrefsUtility.LoadList<int>("stockList_Eye");
+            stockList_Eye = checkList;
         }
 
         checkList = PlayerPrefsUtility.LoadList<int>("stockList_Hair");
         if (checkList.Count > 0)
         {
-            stockList_Hair = PlayerPrefsUtility.LoadList<int>("stockList_Hair");
+            stockList_Hair = checkList;
         }
 
         checkList = PlayerPrefsUtility.LoadList<int>("stockList_Bikini");
         if (checkList.Count > 0)
         {
-            stockList_Bikini = PlayerPrefsUtility.LoadList<int>("stockList_Bikini");
+            stockList_Bikini = checkList;
         }
 
         checkList = PlayerPrefsUtility.LoadList<int>("stockList_Acc");
         if (checkList.Count > 0)
         {
-            stockList_Acc = PlayerPrefsUtility.LoadList<int>("stockList_Acc");
+            stockList_Acc = checkList;
         }
     }
 
