@@ -33,8 +33,6 @@ public class NotifyPlugin : MonoBehaviour
     private void NotifyPluginAct()
     {
 
-        AndroidJavaObject passedContext = null;
-
         //　通知タイトル
         string titleString = "3D少女";
         //　通知ステータスバーメッセージ
@@ -44,24 +42,23 @@ public class NotifyPlugin : MonoBehaviour
         //　通知時間(秒)
         int fromNow = 604800;
 
-        passedContext = new AndroidJavaObject("jp.my.localnotifyplugin.localNotification");
+        AndroidJavaObject localNotification = new AndroidJavaObject("jp.my.localnotifyplugin.localNotification");
 
-        if (passedContext != null)
+        if (localNotification != null)
         {
-            passedContext.Call("sendNotificationRepeat", alertString, ticker, titleString, fromNow, unique_id);
-            passedContext.Dispose();
+            localNotification.Call("sendNotificationRepeat", alertString, ticker, titleString, fromNow, unique_id);
+            localNotification.Dispose();
         }
     }
     private void CancelNotifyPlugin()
     {
 
-        AndroidJavaObject passedContext = null;
-        passedContext = new AndroidJavaObject("jp.my.localnotifyplugin.localNotification");
+        AndroidJavaObject localNotification = new AndroidJavaObject("jp.my.localnotifyplugin.localNotification");
 
-        if (passedContext != null)
+        if (localNotification != null)
         {
-            passedContext.Call("CancelNotification", unique_id);
-            passedContext.Dispose();
+            localNotification.Call("CancelNotification", unique_id);
+            localNotification.Dispose();
         }
     }
 
