@@ -94,7 +94,7 @@ public class SoundManager : MonoBehaviour
     public void SEPlay(int seNum, float seVolume, bool isLoop)
     {
         //SEPlayer
-        GameObject newObj = Instantiate(sePlayer) as GameObject;
+        GameObject newObj = Instantiate(sePlayer);
         //AudioSource
         AudioSource audio = newObj.GetComponent<AudioSource>();
 

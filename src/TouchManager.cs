@@ -9,11 +9,10 @@ public class TouchManager : MonoBehaviour
      {
          if(Input.GetMouseButtonDown(0))
          {
-             Ray ray = new Ray();
-             RaycastHit hit = new RaycastHit ();
+             RaycastHit hit;
              // Only the first collider hit by the ray counts; a collider in front of the "Bust"
              // object blocks the check.
-             ray = Camera.main.ScreenPointToRay (Input.mousePosition);
+             Ray ray = Camera.main.ScreenPointToRay (Input.mousePosition);
              
              if(Physics.Raycast (ray.origin,ray.direction,out hit,float.PositiveInfinity))
              {

@@ -40,11 +40,7 @@ public class TouchObj : MonoBehaviour
 	public void ClickAction()
 	{
 			// Taps are ignored while movement is enabled or the camera is moving.
-			if(UiManager.uiMg.move.enabled == true || UiManager.uiMg.isCamMove == true)
-			{
-				
-			}
-			else
+			if(UiManager.uiMg.move.enabled == false && UiManager.uiMg.isCamMove == false)
 			{
 				if(Manager.mg.isNade == false)
 				{
@@ -97,7 +93,7 @@ public class TouchObj : MonoBehaviour
 									AnimEmoSet(3, 3);
 									
 									//SE
-									SoundManager.sdMg.VoicePlay(10, 1.0f);;
+									SoundManager.sdMg.VoicePlay(10, 1.0f);
 								}
 							}
 						}

@@ -333,11 +333,7 @@ public class UiManager : MonoBehaviour
             // 現在選んでる水着と保存してる水着が同じ種類ならisChange = false
             int saveIndex = PlayerPrefs.GetInt("swapIndex", 0);
 
-            if (saveIndex == Swapper.swapper.index)
-            {
-                ;
-            }
-            else
+            if (saveIndex != Swapper.swapper.index)
             {
                 isChange = true;
             }
@@ -1202,12 +1198,12 @@ public class UiManager : MonoBehaviour
     {
         SoundManager.sdMg.SEPlay(1, 1f, false);
 
-        bool s = false;
+        bool isOwned = false;
         int indexTop = 0;
 
-        s = StockList.stkList.StockCheck(s, list, indexNum);
+        isOwned = StockList.stkList.StockCheck(isOwned, list, indexNum);
 
-        if (!s)
+        if (!isOwned)
         {
             // The price row is indexTop + indexNum. This relies on a category's rows being
             // contiguous and in item-index order. If no row matches, indexTop stays 0.
